@@ -13,6 +13,7 @@ public class PlayerHandler : MonoBehaviour
     public float minX;
 
     public GameObject[] itemsCarryied;
+    public GameObject itemCarryed;
     bool isCarryingAnItem;
 
     GameMaster gameMasterScript;
@@ -69,6 +70,7 @@ public class PlayerHandler : MonoBehaviour
         if (collider.CompareTag("Pickable") && !isCarryingAnItem)
         {
             isCarryingAnItem = true;
+            itemCarryed = collider.gameObject;
             gameMasterScript.foundItems.Add(collider.gameObject);
 
             // The item is carried as a child, which lets the boat branch find it by iterating
@@ -97,5 +99,13 @@ public class PlayerHandler : MonoBehaviour
             }
         }
         
+    }
+
+    // Ends the carrying as the boat branch does, for EnterHome.
+    public void DetachItem()
+    {
+        isCarryingAnItem = false;
+        Destroy(itemCarryed);
+        itemCarryed = null;
     }
 }
