@@ -12,12 +12,7 @@ public struct Vector3
 {
     public float x, y, z;
 
-    public Vector3(float x, float y, float z)
-    {
-        this.x = x;
-        this.y = y;
-        this.z = z;
-    }
+    public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
     public static Vector3 right => new Vector3(1, 0, 0);
     public static Vector3 up => new Vector3(0, 1, 0);
@@ -136,10 +131,7 @@ public class WaitForSeconds
 {
     internal float seconds;
 
-    public WaitForSeconds(float seconds)
-    {
-        this.seconds = seconds;
-    }
+    public WaitForSeconds(float seconds) => this.seconds = seconds;
 }
 
 public class MonoBehaviour : Behaviour
@@ -216,8 +208,7 @@ public static class Engine
         objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>().Where(b => b.enabled).ToList();
 
     static void Send(MonoBehaviour script, string message, params object[] args) =>
-        script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            ?.Invoke(script, args);
+        script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(script, args);
 
     static void SendTriggers()
     {
