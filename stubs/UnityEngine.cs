@@ -29,8 +29,7 @@ public class Object
 
     public static void Destroy(Object obj) => Engine.doomed.Add((GameObject)obj);
 
-    public static T FindObjectOfType<T>() where T : Component =>
-        Engine.objects.Where(g => g.activeSelf).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+    public static T FindObjectOfType<T>() where T : Component => Engine.Active<T>().FirstOrDefault();
 }
 
 public class GameObject : Object
@@ -204,8 +203,9 @@ public static class Engine
         Time.frameCount++;
     }
 
-    static List<T> Live<T>() where T : Behaviour =>
-        objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>().Where(b => b.enabled).ToList();
+    internal static IEnumerable<T> Active<T>() => objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>();
+
+    static List<T> Live<T>() where T : Behaviour => Active<T>().Where(b => b.enabled).ToList();
 
     static void Send(MonoBehaviour script, string message, params object[] args) =>
         script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(script, args);
