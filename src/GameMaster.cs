@@ -34,7 +34,7 @@ public class GameMaster : MonoBehaviour
         // Set before destroying the player so FollowPlayer stops reading the destroyed player.
         isGameOver = true;
         Camera.main.transform.position = homeLocation;
-        Destroy(player.gameObject);
+        Destroy(player);
 
         StartCoroutine(Waiter());
     }

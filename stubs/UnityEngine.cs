@@ -46,7 +46,6 @@ public class GameObject : Object
         Engine.objects.Add(this);
     }
 
-    public GameObject gameObject => this;
     public void SetActive(bool value) => activeSelf = value;
     public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
